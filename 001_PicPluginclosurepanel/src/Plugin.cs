@@ -5,9 +5,6 @@ using Pic.Factory2D;
 using Sharp3D.Math.Core;
 using System.Collections.Generic;
 using System.IO;
-using Pic.Factory2D.PicGraphics;
-using Pic.Factory2D.NURBS;
-using Sharp3D.Math.Geometry;
 
 namespace Pic.Plugin.closure_panel
 {

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Pic.Factory2D;
-using Pic.Factory2D.PicGraphics;
 using Pic.Plugin;
 using Sharp3D.Math.Core;
 
@@ -294,7 +293,7 @@ namespace Pic.Plugin.fefco0200
 			
 			double dx1, dx2, dx3, dx4, dy1, xs1, xs2, xh1, dx;
 			// Panel widths along x in the order L, B, L, B. Each dimension is widened by its own
-			// allowance m1..m4. Defaults: 404, 304, 403, 304.
+			// allowance m1..m4. Defaults: 404, 304, 403, 303.
 			dx1 = L + m1;
 			dx2 = B + m2;
 			dx3 = L + m3;

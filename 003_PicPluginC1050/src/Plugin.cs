@@ -4,7 +4,6 @@ using System.Drawing;
 using Sharp3D.Math.Core;
 using Pic.Plugin;
 using Pic.Factory2D;
-using Pic.Factory2D.PicGraphics;
 
 namespace Pic.Plugin.C1050
 {
