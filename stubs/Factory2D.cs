@@ -126,18 +126,22 @@ namespace Pic.Factory2D
             double d1x = s1.X2 - s1.X1, d1y = s1.Y2 - s1.Y1, d2x = s2.X2 - s2.X1, d2y = s2.Y2 - s2.Y1;
             double t = ((s2.X1 - s1.X1) * d2y - (s2.Y1 - s1.Y1) * d2x) / (d1x * d2y - d1y * d2x);
             double ix = s1.X1 + t * d1x, iy = s1.Y1 + t * d1y;
-            var (u1x, u1y) = Away(s1, ix, iy);
-            var (u2x, u2y) = Away(s2, ix, iy);
+            bool startIsNear1 = StartIsNear(s1, ix, iy), startIsNear2 = StartIsNear(s2, ix, iy);
+            var (u1x, u1y) = Away(s1, startIsNear1, ix, iy);
+            var (u2x, u2y) = Away(s2, startIsNear2, ix, iy);
             // half the angle between the segments, seen from the crossing
             double half = Math.Acos(u1x * u2x + u1y * u2y) / 2;
             double toTangent = radius / Math.Tan(half);
             double toCenter = radius / Math.Sin(half);
             double bx = u1x + u2x, by = u1y + u2y, bl = Math.Sqrt(bx * bx + by * by);
             double cx = ix + bx / bl * toCenter, cy = iy + by / bl * toCenter;
-            MoveNearEnd(s1, ix, iy, ix + u1x * toTangent, iy + u1y * toTangent);
-            MoveNearEnd(s2, ix, iy, ix + u2x * toTangent, iy + u2y * toTangent);
-            double angle1 = Angle(u1x * toTangent + ix - cx, u1y * toTangent + iy - cy);
-            double angle2 = Angle(u2x * toTangent + ix - cx, u2y * toTangent + iy - cy);
+            // tangent points, where the nearer ends move
+            double t1x = ix + u1x * toTangent, t1y = iy + u1y * toTangent;
+            double t2x = ix + u2x * toTangent, t2y = iy + u2y * toTangent;
+            MoveNearEnd(s1, startIsNear1, t1x, t1y);
+            MoveNearEnd(s2, startIsNear2, t2x, t2y);
+            double angle1 = Angle(t1x - cx, t1y - cy);
+            double angle2 = Angle(t2x - cx, t2y - cy);
             double sweep = Normalize(angle2 - angle1);
             if (sweep > 180)
             {
@@ -155,17 +159,16 @@ namespace Pic.Factory2D
         /// <summary>
         /// Unit vector from the crossing toward the segment's far end
         /// </summary>
-        private static (double, double) Away(PicSegment s, double ix, double iy)
+        private static (double, double) Away(PicSegment s, bool startIsNear, double ix, double iy)
         {
-            bool startIsNear = StartIsNear(s, ix, iy);
             double dx = (startIsNear ? s.X2 : s.X1) - ix, dy = (startIsNear ? s.Y2 : s.Y1) - iy;
             double length = Distance(dx, dy);
             return (dx / length, dy / length);
         }
 
-        private static void MoveNearEnd(PicSegment s, double ix, double iy, double x, double y)
+        private static void MoveNearEnd(PicSegment s, bool startIsNear, double x, double y)
         {
-            if (StartIsNear(s, ix, iy)) { s.X1 = x; s.Y1 = y; }
+            if (startIsNear) { s.X1 = x; s.Y1 = y; }
             else { s.X2 = x; s.Y2 = y; }
         }
 
