@@ -204,32 +204,32 @@ namespace Pic.Plugin.closure_panel
 			// untransformed coordinates.
 			PicFactory tmp_factory = new PicFactory();
 			
-			double arg_0l = stack.GetDoubleParameterValue("l");
-			double arg_0b = stack.GetDoubleParameterValue("b");
-			double arg_0cl = stack.GetDoubleParameterValue("cl");
-			double arg_0d = stack.GetDoubleParameterValue("d");
-			double arg_0e = stack.GetDoubleParameterValue("e");
-			double arg_0v = stack.GetDoubleParameterValue("v");
-			double arg_0z1 = stack.GetDoubleParameterValue("z1");
-			double arg_0z2 = stack.GetDoubleParameterValue("z2");
-			double arg_0r = stack.GetDoubleParameterValue("r");
+			double l = stack.GetDoubleParameterValue("l");
+			double b = stack.GetDoubleParameterValue("b");
+			double cl = stack.GetDoubleParameterValue("cl");
+			double d = stack.GetDoubleParameterValue("d");
+			double e = stack.GetDoubleParameterValue("e");
+			double v = stack.GetDoubleParameterValue("v");
+			double z1 = stack.GetDoubleParameterValue("z1");
+			double z2 = stack.GetDoubleParameterValue("z2");
+			double r = stack.GetDoubleParameterValue("r");
 
 			double r00;
 
-			if ( (arg_0r ) > ( arg_0cl -0.5 -arg_0z1  ) )
+			if ( (r ) > ( cl -0.5 -z1  ) )
 			{
 			 // The fillet circle has its center at height b + 0.5 and the top cut line sits at b -
 			 // z1 + cl, so h = cl - z1 - 0.5 is the vertical gap between them. When r exceeds h,
 			 // the circle crosses the top line instead of touching it. r00 is then the distance
 			 // from the circle's leftmost point to the crossing, r - sqrt(r² - h²). With the
 			 // defaults r = 40, cl = 20 and z1 = 1, h = 18.5 and r00 = 40 - sqrt(1257.75) ≈ 4.535.
-			 r00 = arg_0r -Sqrt((arg_0r) * (arg_0r) -(arg_0cl -arg_0z1 -0.5) * (arg_0cl -arg_0z1 -0.5) );
+			 r00 = r -Sqrt((r) * (r) -(cl -z1 -0.5) * (cl -z1 -0.5) );
 			}
 			else
 			{
 			 // When r is no larger than h, the top line is shortened by the full radius on each
 			 // side.
-			 r00 = arg_0r;
+			 r00 = r;
 			}
 
 
@@ -246,73 +246,73 @@ namespace Pic.Plugin.closure_panel
 
 
 			x11 = 0;
-			y11 = arg_0d;
-			x12 = arg_0l;
-			y12 = arg_0d;
+			y11 = d;
+			x12 = l;
+			y12 = d;
 			// Crease line along the bottom edge, offset by d from y = 0 across the full length l.
 			temporaryHash.Add((uint)3, (PicEntity)tmp_factory.AddSegment( LT.LT_CREASING,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0l -arg_0v;
-			y11 = arg_0b -arg_0z1;
-			x12 = arg_0v;
-			y12 = arg_0b -arg_0z1;
+			x11 = l -v;
+			y11 = b -z1;
+			x12 = v;
+			y12 = b -z1;
 			temporaryHash.Add((uint)4, (PicEntity)tmp_factory.AddSegment( LT.LT_CREASING,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0v;
-			y11 = arg_0b -arg_0z1 -arg_0z2;
-			x12 = arg_0v;
-			y12 = arg_0b;
+			x11 = v;
+			y11 = b -z1 -z2;
+			x12 = v;
+			y12 = b;
 			temporaryHash.Add((uint)5, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0v;
-			y11 = arg_0b;
+			x11 = v;
+			y11 = b;
 			x12 = 0;
-			y12 = arg_0b;
+			y12 = b;
 			temporaryHash.Add((uint)6, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
 			x11 = 0;
-			y11 = arg_0b;
+			y11 = b;
 			x12 = 0;
 			y12 = 0;
 			temporaryHash.Add((uint)7, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
 			// Segment 9 is the top edge of the opening. Its ends at e + r00 and l - e - r00 are
 			// where the arcs or fillets at both corners must meet it.
-			x11 = arg_0l -arg_0e -r00;
-			y11 = arg_0b -arg_0z1 +arg_0cl;
-			x12 = arg_0e +r00;
-			y12 = arg_0b -arg_0z1 +arg_0cl;
+			x11 = l -e -r00;
+			y11 = b -z1 +cl;
+			x12 = e +r00;
+			y12 = b -z1 +cl;
 			temporaryHash.Add((uint)9, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0l;
+			x11 = l;
 			y11 = 0;
-			x12 = arg_0l;
-			y12 = arg_0b;
+			x12 = l;
+			y12 = b;
 			temporaryHash.Add((uint)11, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0l;
-			y11 = arg_0b;
-			x12 = arg_0l -arg_0v;
-			y12 = arg_0b;
+			x11 = l;
+			y11 = b;
+			x12 = l -v;
+			y12 = b;
 			temporaryHash.Add((uint)12, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0l -arg_0v;
-			y11 = arg_0b;
-			x12 = arg_0l -arg_0v;
-			y12 = arg_0b -arg_0z1 -arg_0z2;
+			x11 = l -v;
+			y11 = b;
+			x12 = l -v;
+			y12 = b -z1 -z2;
 			temporaryHash.Add((uint)13, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
-			x11 = arg_0e ;
-			y11 = arg_0b +(0.500031);
-			x12 = arg_0e;
-			y12 = arg_0b;
+			x11 = e ;
+			y11 = b +(0.500031);
+			x12 = e;
+			y12 = b;
 			temporaryHash.Add((uint)33, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)2 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
 
-			x11 = arg_0l -arg_0e ;
-			y11 = arg_0b +(0.500031);
-			x12 = arg_0l -arg_0e;
-			y12 = arg_0b;
+			x11 = l -e ;
+			y11 = b +(0.500031);
+			x12 = l -e;
+			y12 = b;
 			temporaryHash.Add((uint)34, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)2 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
 
 			double cc11;
@@ -322,27 +322,27 @@ namespace Pic.Plugin.closure_panel
             // This test uses a strict < while the r00 test uses a strict >. At equality r00 is r
             // and the arc branch runs with a = 90, so the two tests never pick incompatible
             // geometry.
-            if ( (arg_0r ) < ( arg_0cl -0.5 -arg_0z1  ) )
+            if ( (r ) < ( cl -0.5 -z1  ) )
 			{
 			// Rounding needs both entities to be present under keys 9, 33 and 34. Segments 33 and
 			// 34 are the short vertical edges at x = e and x = l - e that get filleted against the
 			// top edge.
-			tmp_factory.ProcessTool(new PicToolRound(temporaryHash[9] , temporaryHash[34]    , arg_0r));
-			tmp_factory.ProcessTool(new PicToolRound(temporaryHash[9] , temporaryHash[33]    , arg_0r));
+			tmp_factory.ProcessTool(new PicToolRound(temporaryHash[9] , temporaryHash[34]    , r));
+			tmp_factory.ProcessTool(new PicToolRound(temporaryHash[9] , temporaryHash[33]    , r));
 			 }
 			else
 			{
-			cc11 = arg_0l -arg_0e -arg_0r;
-			cc12 = arg_0b +0.5;
-			cr = arg_0r;
+			cc11 = l -e -r;
+			cc12 = b +0.5;
+			cr = r;
 			// a is the angle at which the right arc reaches the top line. Its end x is l - e - r +
 			// r·cos(a) = l - e - r00, which is the right end of segment 9. When r equals h, a is
 			// 90 and the arcs meet the line tangentially at e + r and l - e - r.
-			double a = Asind((arg_0cl -arg_0z1 -0.5) / arg_0r);
+			double a = Asind((cl -z1 -0.5) / r);
 			temporaryHash.Add((uint)8, (PicEntity)tmp_factory.AddArc( LT.LT_CUT,(short)0 , 1, (double)cc11, (double)cc12, (double)cr, (double)0, (double)( a )));
-			cc11 = arg_0e +arg_0r;
-			cc12 = arg_0b +0.5;
-			cr = arg_0r;
+			cc11 = e +r;
+			cc12 = b +0.5;
+			cr = r;
 			// The left arc mirrors the right one, running from 180 - a to 180 about its center at
 			// e + r.
 			double start = ( 180 -a );
