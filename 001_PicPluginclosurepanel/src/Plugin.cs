@@ -250,31 +250,31 @@ namespace Pic.Plugin.closure_panel
 			x12 = l;
 			y12 = d;
 			// Crease line along the bottom edge, offset by d from y = 0 across the full length l.
-			temporaryHash.Add((uint)3, (PicEntity)tmp_factory.AddSegment( LT.LT_CREASING,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(3, tmp_factory.AddSegment(LT.LT_CREASING, 0, 1, x11, y11, x12, y12));
 
 			x11 = l -v;
 			y11 = b -z1;
 			x12 = v;
 			y12 = b -z1;
-			temporaryHash.Add((uint)4, (PicEntity)tmp_factory.AddSegment( LT.LT_CREASING,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(4, tmp_factory.AddSegment(LT.LT_CREASING, 0, 1, x11, y11, x12, y12));
 
 			x11 = v;
 			y11 = b -z1 -z2;
 			x12 = v;
 			y12 = b;
-			temporaryHash.Add((uint)5, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(5, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			x11 = v;
 			y11 = b;
 			x12 = 0;
 			y12 = b;
-			temporaryHash.Add((uint)6, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(6, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			x11 = 0;
 			y11 = b;
 			x12 = 0;
 			y12 = 0;
-			temporaryHash.Add((uint)7, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(7, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			// Segment 9 is the top edge of the opening. Its ends at e + r00 and l - e - r00 are
 			// where the arcs or fillets at both corners must meet it.
@@ -282,38 +282,38 @@ namespace Pic.Plugin.closure_panel
 			y11 = b -z1 +cl;
 			x12 = e +r00;
 			y12 = b -z1 +cl;
-			temporaryHash.Add((uint)9, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(9, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			x11 = l;
 			y11 = 0;
 			x12 = l;
 			y12 = b;
-			temporaryHash.Add((uint)11, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(11, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			x11 = l;
 			y11 = b;
 			x12 = l -v;
 			y12 = b;
-			temporaryHash.Add((uint)12, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(12, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			x11 = l -v;
 			y11 = b;
 			x12 = l -v;
 			y12 = b -z1 -z2;
-			temporaryHash.Add((uint)13, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)0 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(13, tmp_factory.AddSegment(LT.LT_CUT, 0, 1, x11, y11, x12, y12));
 
 			x11 = e ;
 			y11 = b +(0.500031);
 			x12 = e;
 			y12 = b;
-			temporaryHash.Add((uint)33, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)2 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(33, tmp_factory.AddSegment(LT.LT_CUT, 2, 1, x11, y11, x12, y12));
 
 
 			x11 = l -e ;
 			y11 = b +(0.500031);
 			x12 = l -e;
 			y12 = b;
-			temporaryHash.Add((uint)34, (PicEntity)tmp_factory.AddSegment( LT.LT_CUT,(short)2 , 1, (double)x11, (double)y11, (double)x12, (double)y12));
+			temporaryHash.Add(34, tmp_factory.AddSegment(LT.LT_CUT, 2, 1, x11, y11, x12, y12));
 
 			double cc11;
 			double cc12;
@@ -339,7 +339,7 @@ namespace Pic.Plugin.closure_panel
 			// r·cos(a) = l - e - r00, which is the right end of segment 9. When r equals h, a is
 			// 90 and the arcs meet the line tangentially at e + r and l - e - r.
 			double a = Asind((cl -z1 -0.5) / r);
-			temporaryHash.Add((uint)8, (PicEntity)tmp_factory.AddArc( LT.LT_CUT,(short)0 , 1, (double)cc11, (double)cc12, (double)cr, (double)0, (double)( a )));
+			temporaryHash.Add(8, tmp_factory.AddArc(LT.LT_CUT, 0, 1, cc11, cc12, cr, 0, a));
 			cc11 = e +r;
 			cc12 = b +0.5;
 			cr = r;
@@ -347,7 +347,7 @@ namespace Pic.Plugin.closure_panel
 			// e + r.
 			double start = ( 180 -a );
 			a = 180;
-			temporaryHash.Add((uint)10, (PicEntity)tmp_factory.AddArc( LT.LT_CUT,(short)0 , 1, (double)cc11, (double)cc12, (double)cr, (double)start, (double)( a )));
+			temporaryHash.Add(10, tmp_factory.AddArc(LT.LT_CUT, 0, 1, cc11, cc12, cr, start, a));
 
 			}
 
@@ -358,13 +358,11 @@ namespace Pic.Plugin.closure_panel
         /// </summary>
         public double ImpositionOffsetX(ParameterStack stack)
         {
-            double part_width         = 0;
-            return part_width;
+            return 0;
         }
         public double ImpositionOffsetY(ParameterStack stack)
         {
-            double part_height         = 0;
-            return part_height;
+            return 0;
         }
         #endregion 
     }
