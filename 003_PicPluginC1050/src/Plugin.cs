@@ -148,10 +148,10 @@ namespace Pic.Plugin.C1050
                 // 20 tab depth p.
                 ParameterStack stack = new ParameterStack();
 
-                stack.AddDoubleParameter("A", "A", (double)(160.000000), (double)(0.0));
-                stack.AddDoubleParameter("H", "H", (double)(180.000000), (double)(0.0));
-                stack.AddDoubleParameter("g", "g", (double)(20.000000), (double)(0.0));
-                stack.AddDoubleParameter("p", "p", (double)(20.000000), (double)(0.0));
+                stack.AddDoubleParameter("A", "A", 160, 0);
+                stack.AddDoubleParameter("H", "H", 180, 0);
+                stack.AddDoubleParameter("g", "g", 20, 0);
+                stack.AddDoubleParameter("p", "p", 20, 0);
                 return (stack);
             }
         }
@@ -169,10 +169,10 @@ namespace Pic.Plugin.C1050
             PicFactory pg = new PicFactory();
 
             //parameters
-            double A = (double)(stack.GetDoubleParameterValue("A"));
-            double H = (double)(stack.GetDoubleParameterValue("H"));
-            double g = (double)(stack.GetDoubleParameterValue("g"));
-            double p = (double)(stack.GetDoubleParameterValue("p"));
+            double A = stack.GetDoubleParameterValue("A");
+            double H = stack.GetDoubleParameterValue("H");
+            double g = stack.GetDoubleParameterValue("g");
+            double p = stack.GetDoubleParameterValue("p");
 
             //internal
             double l = A / (1 + 2 * cosd(45));
@@ -193,124 +193,124 @@ namespace Pic.Plugin.C1050
             // The blank's local origin is the fixed point (-182.465, -241.367). The horizontal
             // crease line sits at y = origin + e + l + e, which is origin + A. Columns start at x
             // = origin + g, after the glue flap, and step by l.
-            x1 = -182.465 + g; x2 = -182.465 + g + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)3u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)4u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)5u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)6u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g; x2 = -182.465 + g + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(3, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(4, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(5, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(6, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
             // Closes the panel band on the right at the fourth column edge. The band runs from y =
             // origin + A up to origin + A + H.
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add((uint)7u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add(7, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
             // The upper crease line is drawn right to left at height H above the lower one.
             // Segments 8 to 10 mirror segments 3 to 6.
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)8u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)9u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)10u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(8, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(9, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(10, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
             // Vertical creases at each column boundary divide the band into panels of width l.
             // Each is H tall.
-            x1 = -182.465 + g; x2 = -182.465 + g; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add((uint)11u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add((uint)12u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add((uint)13u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add((uint)14u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g; x2 = -182.465 + g; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add(11, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add(12, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add(13, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add(14, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
             // The glue flap cut is slanted by a fixed 3.31 at each end. The slant is not scaled by
             // g, so a very short H makes the two slanted ends cross.
-            x1 = -182.465 + g; x2 = -182.465; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + -3.31347; pe.Add((uint)15u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g; x2 = -182.465; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + 3.31348; pe.Add((uint)16u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g; x2 = -182.465; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + -3.31347; pe.Add(15, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g; x2 = -182.465; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + 3.31348; pe.Add(16, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // Outer edge of the glue flap, at x = origin with no g added. The flap is therefore
             // exactly g wide.
-            x1 = -182.465; x2 = -182.465; y1 = -241.367 + e + l + e + 3.31348; y2 = -241.367 + e + l + e + H + -3.31347; pe.Add((uint)17u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465; x2 = -182.465; y1 = -241.367 + e + l + e + 3.31348; y2 = -241.367 + e + l + e + H + -3.31347; pe.Add(17, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // Second group of panels, in columns 5 to 8. These crease lines run right to left
             // along the lower band edge.
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)18u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)19u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)20u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)21u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)22u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)23u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add((uint)24u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add((uint)25u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add((uint)26u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)27u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(18, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(19, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(20, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(21, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(22, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(23, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add(24, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + H; pe.Add(25, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add(26, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(27, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
             // The right edge of the eighth column is cut rather than creased, because it is the
             // free end of the blank. Its left counterpart is the glue flap.
-            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add((uint)28u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add((uint)29u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add((uint)30u, (PicEntity)pg.AddSegment(LT.LT_CREASING, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e; pe.Add(28, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e; pe.Add(29, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H; pe.Add(30, pg.AddSegment(LT.LT_CREASING, 1, 1, x1, y1, x2, y2));
             // Upper octagonal lid on the third column. Because A − e equals l + e, the x value g +
             // 2l − e + A lands at g + 3l + e. The outline rises by e, then l, then e, so the lid
             // is A tall and has 45° corners.
-            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + e; pe.Add((uint)31u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l + e + H + e; y2 = -241.367 + e + l + e + H + e + l; pe.Add((uint)32u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e + H + e + l; y2 = -241.367 + e + l + e + H + e + l + e; pe.Add((uint)33u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e + H + e + l + e; y2 = -241.367 + e + l + e + H + e + l + e; pe.Add((uint)34u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + e; pe.Add(31, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l + e + H + e; y2 = -241.367 + e + l + e + H + e + l; pe.Add(32, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e + l + e + H + e + l; y2 = -241.367 + e + l + e + H + e + l + e; pe.Add(33, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e + H + e + l + e; y2 = -241.367 + e + l + e + H + e + l + e; pe.Add(34, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // The left half mirrors the right half about the lid's column, at x = g + 2l − e.
             // Segments 31 to 37 trace the closed octagon outline.
-            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l - e; y1 = -241.367 + e + l + e + H + e + l + e; y2 = -241.367 + e + l + e + H + e + l; pe.Add((uint)35u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l - e; y1 = -241.367 + e + l + e + H + e + l; y2 = -241.367 + e + l + e + H + e; pe.Add((uint)36u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e + H + e; y2 = -241.367 + e + l + e + H; pe.Add((uint)37u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l - e; y1 = -241.367 + e + l + e + H + e + l + e; y2 = -241.367 + e + l + e + H + e + l; pe.Add(35, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l - e; y1 = -241.367 + e + l + e + H + e + l; y2 = -241.367 + e + l + e + H + e; pe.Add(36, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l + e + H + e; y2 = -241.367 + e + l + e + H; pe.Add(37, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // Tab cuts on the upper edge. Each tab side leans in by a fixed ~5.52, which is not
             // scaled by p or l. If l is below about 11, the two slanted sides of a tab meet or
             // cross.
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)38u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)39u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(38, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(39, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // The tab's top edge joins the inner ends of the two slanted sides, at height ff above
             // the crease line.
-            x1 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)40u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + 5.52341; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)41u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + -5.52347; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)42u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l + -5.52344; x2 = -182.465 + g + l + l + l + l + l + l + 5.52344; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)43u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)44u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + 5.52243; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)45u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)46u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)47u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)48u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)49u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)50u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(40, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + 5.52341; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(41, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + -5.52347; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(42, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + -5.52344; x2 = -182.465 + g + l + l + l + l + l + l + 5.52344; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(43, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(44, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + 5.52243; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(45, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(46, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(47, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(48, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(49, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(50, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // This top edge ends at g + 3l + ff rather than at a fixed inset, so its right end
             // follows the tab depth instead of the ~5.52 slant.
-            x1 = -182.465 + g + l + l + l + l + -5.52246; x2 = -182.465 + g + l + l + l + ff; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)51u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + -5.52246; x2 = -182.465 + g + l + l + l + ff; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(51, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // Tabs on the first and second columns use slightly different fixed insets, 5.52271 on
             // the glue flap side. Their top edges therefore do not always meet the slanted sides
             // exactly at the corners.
-            x1 = -182.465 + g; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)52u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g + l + -5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)53u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + -5.52246; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)54u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g + l + 5.52245; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)55u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(52, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g + l + -5.52246; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(53, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + -5.52246; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(54, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g + l + 5.52245; y1 = -241.367 + e + l + e + H; y2 = -241.367 + e + l + e + H + ff; pe.Add(55, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // The right end is set at g + 2l − ff, which ties it to the tab depth rather than the
             // fixed slant.
-            x1 = -182.465 + g + l + 5.52246; x2 = -182.465 + g + l + l + -ff; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add((uint)56u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + 5.52246; x2 = -182.465 + g + l + l + -ff; y1 = -241.367 + e + l + e + H + ff; y2 = -241.367 + e + l + e + H + ff; pe.Add(56, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // Lower tabs mirror the upper tabs. The y offset is −ff from the lower crease line, so
             // they point away from the panel band.
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + 5.52341; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)57u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + -5.52347; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)58u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l + -5.52344; x2 = -182.465 + g + l + l + l + l + l + l + 5.52344; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)59u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)60u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)61u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)62u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + 5.52341; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(57, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + -5.52347; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(58, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + -5.52344; x2 = -182.465 + g + l + l + l + l + l + l + 5.52344; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(59, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(60, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(61, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l + l + l + -5.52197; x2 = -182.465 + g + l + l + l + l + l + l + l + 5.52246; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(62, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // Lower octagonal lid on the third column, mirrored below the crease line. It ends at
             // y = origin, the lowest point of the blank, since the crease line sits A above it.
-            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l; pe.Add((uint)63u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l; y2 = -241.367 + e; pe.Add((uint)64u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e; y2 = -241.367 + 0; pe.Add((uint)65u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l; pe.Add(63, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l - e + A; y1 = -241.367 + e + l; y2 = -241.367 + e; pe.Add(64, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e + A; x2 = -182.465 + g + l + l + l; y1 = -241.367 + e; y2 = -241.367 + 0; pe.Add(65, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // The bottom edge of the lower lid is l wide and sits exactly at origin y.
-            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l; y1 = -241.367 + 0; y2 = -241.367 + 0; pe.Add((uint)66u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l - e; y1 = -241.367 + 0; y2 = -241.367 + e; pe.Add((uint)67u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l - e; y1 = -241.367 + e; y2 = -241.367 + e + l; pe.Add((uint)68u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l; y2 = -241.367 + e + l + e; pe.Add((uint)69u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)70u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + 5.52243; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)71u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)72u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)73u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + 5.52243; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)74u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)75u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)76u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l; x2 = -182.465 + g + l + l; y1 = -241.367 + 0; y2 = -241.367 + 0; pe.Add(66, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l; x2 = -182.465 + g + l + l - e; y1 = -241.367 + 0; y2 = -241.367 + e; pe.Add(67, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l - e; y1 = -241.367 + e; y2 = -241.367 + e + l; pe.Add(68, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l - e; x2 = -182.465 + g + l + l; y1 = -241.367 + e + l; y2 = -241.367 + e + l + e; pe.Add(69, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(70, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + 5.52243; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(71, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(72, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + l; x2 = -182.465 + g + l + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(73, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + 5.52243; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(74, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + 5.52246; x2 = -182.465 + g + l + l + l + l + l + -5.52246; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(75, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l; x2 = -182.465 + g + l + l + l + l + -5.52249; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(76, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // As on the upper side, this edge ends at g + 3l + ff, which ties its end to the tab
             // depth.
-            x1 = -182.465 + g + l + l + l + l + -5.52246; x2 = -182.465 + g + l + l + l + ff; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)77u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g + l + 5.52245; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)78u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + 5.52246; x2 = -182.465 + g + l + l + -ff; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)79u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)80u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l; x2 = -182.465 + g + l + -5.52247; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)81u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
-            x1 = -182.465 + g + l + -5.52246; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add((uint)82u, (PicEntity)pg.AddSegment(LT.LT_CUT, (short)1, (short)1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + l + l + l + -5.52246; x2 = -182.465 + g + l + l + l + ff; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(77, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g + l + 5.52245; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(78, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + 5.52246; x2 = -182.465 + g + l + l + -ff; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(79, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(80, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l; x2 = -182.465 + g + l + -5.52247; y1 = -241.367 + e + l + e; y2 = -241.367 + e + l + e + -ff; pe.Add(81, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
+            x1 = -182.465 + g + l + -5.52246; x2 = -182.465 + g + 5.52271; y1 = -241.367 + e + l + e + -ff; y2 = -241.367 + e + l + e + -ff; pe.Add(82, pg.AddSegment(LT.LT_CUT, 1, 1, x1, y1, x2, y2));
             // All segments are added to the host factory together, transformed by the caller's
             // transform. Nothing is added to factory before this point.
             factory.AddEntities(pg, transform);
