@@ -133,7 +133,7 @@ namespace Pic.Factory2D
             double half = Math.Acos(u1x * u2x + u1y * u2y) / 2;
             double toTangent = radius / Math.Tan(half);
             double toCenter = radius / Math.Sin(half);
-            double bx = u1x + u2x, by = u1y + u2y, bl = Math.Sqrt(bx * bx + by * by);
+            double bx = u1x + u2x, by = u1y + u2y, bl = Distance(bx, by);
             double cx = ix + bx / bl * toCenter, cy = iy + by / bl * toCenter;
             // tangent points, where the nearer ends move
             double t1x = ix + u1x * toTangent, t1y = iy + u1y * toTangent;
